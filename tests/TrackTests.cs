@@ -1,0 +1,32 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TrackTests : SceneTest
+{
+    static GameObject[] Tiles() => GameObject.FindGameObjectsWithTag("Track").Skip(1).ToArray();
+
+    static bool Active(GameObject tile, string child) =>
+        tile.transform.GetComponentsInChildren(typeof(Transform), true).First(c => c.name == child).gameObject.activeSelf;
+
+    [Fact]
+    public void Spawner_drops_tiles_in_turns_with_nails_and_obstacles_only_past_20_units()
+    {
+        s.spawner.change_tunnel_piece = 1f;
+        s.spawner.obstacle_delay = 0.5f;
+        Run(2.5f);
+        Assert.Equal(2, Tiles().Length);
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("Nail").Length);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("deathtrigger"));
+        Assert.True(s.spawner.transform.position.z > s.player.transform.position.z && s.player.transform.position.z > 20f);
+
+        Run(2f);
+        Assert.Single(GameObject.FindGameObjectsWithTag("deathtrigger"));
+        Assert.Equal(new[] { true, false, true, false }, Tiles().Select(t => Active(t, "Tile2")));
+        Assert.All(Tiles(), t => Assert.NotEqual(Active(t, "Tile1"), Active(t, "Tile2")));
+
+        s.player.transform.position = new Vector3(0, 0, -40f);
+        Run(Step);
+        Assert.Equal(s.game.game_speed - 2f, s.spawner.speed);
+    }
+}
