@@ -147,8 +147,7 @@ public class PathSpawner : MonoBehaviour
             if (c_d <= 0f)
             {
                 c_d = change_delay;
-                // Only picks direction_taken and turn_speed; the shown rotation code applies
-                // neither, as current_Rotation stays at its Start value.
+                // Picks direction_taken and turn_speed, which turn current_Rotation below.
                 change_direction();
             }
 
@@ -162,6 +161,18 @@ public class PathSpawner : MonoBehaviour
                 obstacle_ready = true;
             }
 
+
+            // The heading turns by turn_speed per second the way the player turns (turn_input -1
+            // for right) and stays within max_path_curve either side of straight ahead.
+            if (direction_taken == "right")
+            {
+                current_Rotation.y -= turn_speed * Time.deltaTime;
+            }
+            else if (direction_taken == "left")
+            {
+                current_Rotation.y += turn_speed * Time.deltaTime;
+            }
+            current_Rotation.y = Mathf.Clamp(current_Rotation.y, -max_path_curve, max_path_curve);
 
             transform.eulerAngles = current_Rotation;
 

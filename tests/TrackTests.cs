@@ -29,4 +29,24 @@ public class TrackTests : SceneTest
         Run(Step);
         Assert.Equal(s.game.game_speed - 2f, s.spawner.speed);
     }
+
+    [Fact]
+    public void Heading_turns_the_way_the_player_does_within_max_path_curve_and_tiles_follow_it()
+    {
+        s.spawner.change_delay = Step;
+        s.spawner.min_turn_speed = s.spawner.max_turn_speed = -10f;
+        Run(Step);
+        s.spawner.change_delay = 1000f;
+        Run(Step);
+
+        float start = s.spawner.current_Rotation.y;
+        s.spawner.direction_taken = "right";
+        Run(1f);
+        Assert.Equal(start + 10f, s.spawner.current_Rotation.y, 3);
+
+        s.spawner.direction_taken = "left";
+        Run(6f);
+        Assert.Equal(-s.spawner.max_path_curve, s.spawner.current_Rotation.y);
+        Assert.Equal(360f - s.spawner.max_path_curve, Tiles().Last().transform.eulerAngles.y, 2);
+    }
 }
