@@ -49,4 +49,25 @@ public class TrackTests : SceneTest
         Assert.Equal(-s.spawner.max_path_curve, s.spawner.current_Rotation.y);
         Assert.Equal(360f - s.spawner.max_path_curve, Tiles().Last().transform.eulerAngles.y, 2);
     }
+
+    [Theory]
+    [InlineData(100f, 0, 3)]
+    [InlineData(160f, 2, 4)]
+    [InlineData(210f, 0, 3)]
+    [InlineData(800f, 7, 13)]
+    public void Coin_bands_widen_the_coin_slots_and_lift_the_spider_to_their_minimum(float distance, int level, int last_coin)
+    {
+        Run(Step);
+        s.game.distance = distance;
+        GameObject tile = Object.Instantiate(s.tile, new Vector3(), Quaternion.identity);
+        for (int i = 0; i < 40; i++)
+        {
+            s.spawner.gameObject.SendMessage("spawn_coin", tile);
+        }
+        Assert.Equal(new[] { 0, level, 0 }, s.user.spiders_level);
+        Assert.Equal(100 * level, s.player.lvl_up_effect.particleCount);
+        int[] coins = tile.transform.GetComponentsInChildren(typeof(Transform), false)
+            .Where(c => c.tag == "coin").Select(c => int.Parse(c.name.Substring(4))).ToArray();
+        Assert.Equal(last_coin, coins.Max());
+    }
 }
