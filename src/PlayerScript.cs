@@ -102,7 +102,7 @@ public class PlayerScript : MonoBehaviour
             MusicManager.instance.play_sound("coin");
 
             UserData.Instance.add_coin();
-            GameObject clone = Instantiate(coin_effect, other.transform.position, Quaternion.identity);
+            Instantiate(coin_effect, other.transform.position, Quaternion.identity);
             Destroy(other.gameObject);
             PlayerAnimation.Instance.change_player_state("coin");
 
@@ -205,10 +205,8 @@ public class PlayerScript : MonoBehaviour
 
             if (!GameManager.instance.gameOver)
             {
-                Vector3 eulerAngles = transform.localEulerAngles;
                 // Roll grows with sideways offset: at x = 2 the z angle is -10 degrees.
-                eulerAngles = new Vector3(0, transform.localEulerAngles.y, transform.position.x * 5f * -1f);
-                transform.localEulerAngles = eulerAngles;
+                transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y, transform.position.x * 5f * -1f);
 
                 // turn_speed grows more negative each step by the rotation upgrade over 10 until
                 // it passes -30; integer division applies if the upgrade is an int.
@@ -222,8 +220,7 @@ public class PlayerScript : MonoBehaviour
 
                 Vector3 targetPos = transform.position + transform.forward * speed * Time.deltaTime;
                 // Height follows distance from centre: x = 4.5 lifts the target to y = 1.
-                float anchor_height = Mathf.Abs(transform.position.x) / 4.5f;
-                targetPos.y = anchor_height;
+                targetPos.y = Mathf.Abs(transform.position.x) / 4.5f;
                 targetPos += transform.right * side_push * (pushed_speed * Time.deltaTime);
                 transform.position = Vector3.MoveTowards(transform.position, targetPos, step * Time.deltaTime);
 
