@@ -38,7 +38,7 @@ public class PlayerControl : MonoBehaviour
                     Debug.Log("Pressing right");
                     for (int i = 0; i < nails.Length; i++)
                     {
-                        if (nails[i].gameObject.GetComponent<NailScript>().direction == "right")
+                        if (nails[i].GetComponent<NailScript>().direction == "right")
                         {
                             rights.Add(nails[i]);
                         }
@@ -52,7 +52,7 @@ public class PlayerControl : MonoBehaviour
                 {
                     for (int i = 0; i < nails.Length; i++)
                     {
-                        if (nails[i].gameObject.GetComponent<NailScript>().direction == "left")
+                        if (nails[i].GetComponent<NailScript>().direction == "left")
                         {
                             lefts.Add(nails[i]);
                         }
@@ -75,7 +75,7 @@ public class PlayerControl : MonoBehaviour
                 GameObject closest_nail = null;
                 for (int i = 0; i < tocheck.Count; i++)
                 {
-                    float distance = Vector3.Distance(transform.position, tocheck[i].gameObject.transform.position);
+                    float distance = Vector3.Distance(transform.position, tocheck[i].transform.position);
                     if (mindistance == 0 || distance < mindistance)
                     {
                         mindistance = distance;
@@ -86,7 +86,7 @@ public class PlayerControl : MonoBehaviour
 
                 if (closest_nail != null)
                 {
-                    closest_nail.gameObject.GetComponent<NailScript>().assign_start();
+                    closest_nail.GetComponent<NailScript>().assign_start();
                 }
 
             }

@@ -165,7 +165,7 @@ public class PlayerScript : MonoBehaviour
             }
         }
 
-        transform.position = target.transform.position;
+        transform.position = target.position;
         transform.eulerAngles = new Vector3(0, 180f, 0);
         inv_delay = 1f;
         invinsible = true;
